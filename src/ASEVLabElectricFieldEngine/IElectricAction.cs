@@ -51,6 +51,13 @@ namespace ASEVLabElectricFieldEngine
     }
 
     /// <summary>
+    /// Point charge interface
+    /// </summary>
+    public interface IPointChargeAction : IBaseElectricfieldAction
+    {
+    }
+
+    /// <summary>
     /// Electric field probe interface
     /// </summary>
     public interface IElectricProbeAction : IBaseElectricfieldAction
