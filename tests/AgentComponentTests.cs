@@ -149,11 +149,14 @@ namespace Tests
                 Create(1, "{\"charge\": 1e-9}");
                 probe.BindComponent(Create(2, ""));
                 var callback = (LuaFunction)lua.DoString(
-                    "return function(self, id, field) isAgent = self == agent; gotId = id; fieldX = field.x end")[0];
+                    "calls = 0; return function(self, id, field) calls = calls + 1; isAgent = self == agent; gotId = id; fieldX = field.x end")[0];
 
+                // Binding again replaces the earlier listener instead of adding one.
+                probe.BindFieldChangeCallback(callback);
                 probe.BindFieldChangeCallback(callback);
                 probe.ChangePosition(1, 0, 0);
 
+                Assert.Equal(1d, lua["calls"]);
                 Assert.Equal(true, lua["isAgent"]);
                 Assert.Equal(probe.ID, lua["gotId"]);
                 Assert.Equal(K * 1e-9, (double)lua["fieldX"], 1e-3);

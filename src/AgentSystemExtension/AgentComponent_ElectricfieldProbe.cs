@@ -94,6 +94,11 @@ namespace AgentSystemExtension
         }
 
         /// <summary>
+        /// The listener that BindFieldChangeCallback added last
+        /// </summary>
+        System.Action<string, Vector3> fieldChangeCallback;
+
+        /// <summary>
         /// Bind electric field change callback (Lua closure style)
         /// </summary>
         /// <param name="cb">Lua function callback, params: id (string), value (Vector3 electric field vector)</param>
@@ -102,10 +107,12 @@ namespace AgentSystemExtension
         {
             if (cb != null)
             {
-                // The wrapper is a new delegate that is never stored, so it cannot be passed to
-                // UnregisterElectricChangeCallback later. Each call to this method adds another
-                // listener.
-                System.Action<string, Vector3> callback = (string id, Vector3 value) =>
+                // The wrapper is stored so that binding again replaces the earlier listener.
+                if (fieldChangeCallback != null)
+                {
+                    UnregisterElectricChangeCallback(fieldChangeCallback);
+                }
+                System.Action<string, Vector3> callback = fieldChangeCallback = (string id, Vector3 value) =>
                 {
                     ColoredLogger.LogDebug(Color.cyan, "ElectricfieldEngine <<<=== ElectricfieldProbe.ElectricChangeCallback: Field = {0}, Id = {1}", value.ToString("G6"), id);
                     // The owner's instance table goes first so the Lua function receives it as
