@@ -52,8 +52,7 @@ namespace ASEVLabElectricFieldEngine
                 ColoredLogger.LogDebug(Color.cyan, "ElectricfieldEngine ===>>> BaseElectricfieldAction.ChangeProperty = {0}, Id = {1}", json_property, ID);
                 // The result comes from the component itself, so malformed JSON is reported by its
                 // return value, not by an exception here.
-                bool rslt = elec_comp.ChangeProperty(json_property);
-                return rslt;
+                return elec_comp.ChangeProperty(json_property);
             }
 
             ColoredLogger.LogError(Color.cyan, $"BaseElectricfieldAction.ChangeProperty: BindComponent First!");
