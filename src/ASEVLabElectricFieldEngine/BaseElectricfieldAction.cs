@@ -17,7 +17,7 @@ namespace ASEVLabElectricFieldEngine
         /// Null until a subclass's BindComponent succeeds. ID, Type and ChangeProperty all fall
         /// back to "", -1 and false while it is null.
         /// </summary>
-        protected Nd.Vlab.ElectrofieldEngine.BaseElectricComponent elec_comp;
+        protected BaseElectricComponent elec_comp;
         public string ID
         {
             get

@@ -29,7 +29,7 @@ namespace ASEVLabElectricFieldEngine
         {
             ColoredLogger.LogDebug(Color.cyan, "ElectricFieldEngineAction.CreateElectricComponent: compType = {0}, properties = {1}", compType, properties);
 
-            Nd.Vlab.ElectrofieldEngine.BaseElectricComponent comp;
+            BaseElectricComponent comp;
             // 使用 ElectricType 枚举的数值
             switch (compType)
             {
