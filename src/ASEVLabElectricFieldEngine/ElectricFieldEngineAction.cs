@@ -30,7 +30,7 @@ namespace ASEVLabElectricFieldEngine
             ColoredLogger.LogDebug(Color.cyan, "ElectricFieldEngineAction.CreateElectricComponent: compType = {0}, properties = {1}", compType, properties);
 
             BaseElectricComponent comp;
-            // 使用 ElectricType 枚举的数值
+            // Uses the numeric values of the ElectricType enum
             switch (compType)
             {
                 // These case values come from ElectricType, so they stay in step with the 1 and 2
