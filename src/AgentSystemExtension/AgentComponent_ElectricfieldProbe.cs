@@ -112,14 +112,14 @@ namespace AgentSystemExtension
                 {
                     UnregisterElectricChangeCallback(fieldChangeCallback);
                 }
-                System.Action<string, Vector3> callback = fieldChangeCallback = (string id, Vector3 value) =>
+                fieldChangeCallback = (string id, Vector3 value) =>
                 {
                     ColoredLogger.LogDebug(Color.cyan, "ElectricfieldEngine <<<=== ElectricfieldProbe.ElectricChangeCallback: Field = {0}, Id = {1}", value.ToString("G6"), id);
                     // The owner's instance table goes first so the Lua function receives it as
                     // self, followed by id and value.
                     cb.Call(Owner.insTable, id, value);
                 };
-                RegisterElectricChangeCallback(callback);
+                RegisterElectricChangeCallback(fieldChangeCallback);
             }
         }
 
